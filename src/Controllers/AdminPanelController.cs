@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Web;
+using System.Web.Mvc;
+using Selriren.Models;
+
+namespace Selriren.Controllers
+{
+    public class AdminPanelController : Controller
+    {
+        private IAdmin inter;
+        private static int type;
+        public AdminPanelController(IAdmin tem)
+        {
+            inter = tem;
+        }
+        public ActionResult Index()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            return View();
+        }
+        public ActionResult dress()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            type = 1;
+            return RedirectToAction("Add");
+        }
+        public ActionResult shoes()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            type = 2;
+            return RedirectToAction("Add");
+        }
+        public ActionResult jell()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            type = 3;
+            return RedirectToAction("Add");
+        }
+        public ActionResult AddToDb()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            Item obj = (Item)(Session["Item"]);
+            obj.Picture = (string)Session["Image"];
+            inter.addItem(obj);
+            return RedirectToAction("Type");
+        }
+        public ActionResult Submit(Item d)
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            Console.WriteLine(d.Price);
+            Console.WriteLine(d.Name);
+            d.Type = type;
+            Session["Item"] = d;
+            return RedirectToAction("Add");
+        }
+        public ActionResult Type()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            return View();
+        }
+        public ActionResult saveprofile()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            if (Request.Files.Count > 0)
+            {
+                string path = "~/Content/Items/";
+                var file = Request.Files[0];
+                string filename = file.FileName;
+                int x = inter.totalPictures() + 1;
+                string image1 = "img" + x + ".";
+                if (file != null && file.ContentLength > 0)
+                {
+                    var fileName = Path.GetFileName(file.FileName);
+                    string line = fileName.ToString();
+                    string[] ab = line.Split('.');                    
+                    image1 = image1 + ab[1];
+                    var path1 = Path.Combine(Server.MapPath(path), image1);
+                    file.SaveAs(path1);
+                    Session["Image"] = image1;
+                }
+            }
+            return RedirectToAction("Add");
+        }
+        public ActionResult Add()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            return View();
+        }
+        public ActionResult Picutre()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            return View();
+        }
+        public ActionResult form()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            return View();
+        }
+        public ActionResult Update()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            List<Item> p = inter.getAllItems();
+            return View(p);
+        }
+        public ActionResult getItem(int id)
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            Item i = inter.getItem(id);
+            return View(i);
+        }
+        public ActionResult UpdateDb(Item obj)
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            inter.update(obj);
+            return RedirectToAction("Update");
+        }
+        public ActionResult Delete()
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            List<Item> p = inter.getAllItems();
+            return View(p);
+        }
+        public ActionResult deleteForm(int id)
+        {
+            User s = (User)Session["User"];
+            if (s == null)
+            {
+                return RedirectToAction("Admin", "Home");
+            }
+            inter.delete(id);
+            return RedirectToAction("Delete");
+        }
+        public ActionResult Category()
+        {
+            return View();
+        }
+        public ActionResult DressAdmin()
+        {
+            Session["Type"] = 1;
+            List<Item> p = inter.getItem1(1);
+            return View(p);
+        }
+        public ActionResult JewelleryAdmin()
+        {
+            Session["Type"] = 3;
+            List<Item> p = inter.getItem1(3);
+            return View(p);
+        }
+        public ActionResult ShoesAdmin()
+        {
+            Session["Type"] = 2;
+            List<Item> p = inter.getItem1(2);
+            return View(p);
+        }
+        public ActionResult SignOut()
+        {
+            Session.Abandon();
+            return RedirectToAction("Admin", "Home");
+        }
+    }
+}
