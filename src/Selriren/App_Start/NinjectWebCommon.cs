@@ -8,6 +8,7 @@ using Ninject.Web.Common;
 using Selriren;
 using Selriren.Models;
 
+[assembly: PreApplicationStartMethod(typeof(Selriren.App_Start.NinjectWebCommon), "Start")]
 
 namespace Selriren.App_Start
 {

@@ -159,7 +159,7 @@ namespace Selriren.Controllers
             {
                 return RedirectToAction("Admin", "Home");
             }
-            Item p = obj.getPrice(id);
+            List<Item> p = obj.getPrice(id);
             return View(p);
         }
     }
