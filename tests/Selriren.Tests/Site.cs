@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -12,9 +13,10 @@ namespace Selriren.Tests
     /// <summary>Gives a controller a request with a working session, over the database that setup.sh made (emptied first).</summary>
     public static class Site
     {
-        public static T With<T>(T controller, Session session = null) where T : Controller
+        public static T With<T>(T controller, Session session = null, string query = "") where T : Controller
         {
-            controller.ControllerContext = new ControllerContext(new Context(session ?? new Session()), new RouteData(), controller);
+            var context = new Context(session ?? new Session(), new Request(HttpUtility.ParseQueryString(query)));
+            controller.ControllerContext = new ControllerContext(context, new RouteData(), controller);
             return controller;
         }
 
@@ -46,13 +48,28 @@ namespace Selriren.Tests
         private class Context : HttpContextBase
         {
             private readonly Session session;
+            private readonly Request request;
 
-            public Context(Session session)
+            public Context(Session session, Request request)
             {
                 this.session = session;
+                this.request = request;
             }
 
             public override HttpSessionStateBase Session => session;
+            public override HttpRequestBase Request => request;
+        }
+
+        private class Request : HttpRequestBase
+        {
+            private readonly NameValueCollection values;
+
+            public Request(NameValueCollection values)
+            {
+                this.values = values;
+            }
+
+            public override string this[string key] => values[key];
         }
     }
 }

@@ -48,12 +48,12 @@ namespace Selriren.Controllers
         {
 
             User m = obj.userExist(u);
-            if (m.status == 1)
+            if (m?.status == 1)
             {
                 Session["User"] = u;
                 return RedirectToAction("Index", "AdminPanel");
             }
-            if (m.status == 0)
+            if (m?.status == 0)
             {
                 Session["User"] = u;
                 return RedirectToAction("Index", "User");
@@ -69,7 +69,7 @@ namespace Selriren.Controllers
             {
                 message = "Username or email Already in use........";
                 ViewBag.print = message;
-                return View("createAccount");
+                return View("CreateAccount");
             }
             message = null;
             Session["User"] = obj.AddUser(u);
@@ -125,7 +125,7 @@ namespace Selriren.Controllers
             {
                 message = "Username or email Already in use........";
                 ViewBag.print = message;
-                return View("createAccount");
+                return View("CreateAccount");
             }
             message = null;
             Session["User"] = obj.AddUser(u);
