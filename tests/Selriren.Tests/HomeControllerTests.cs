@@ -50,18 +50,18 @@ namespace Selriren.Tests
         {
             new Home().AddUser(new User { Name = "Bob", UserName = "bob", Password = "pw", status = 0 });
 
-            Assert.Equal("AdminPanel/Index", Target(home.LogIn(new User { Name = "admin", Password = "admin" })));
-            Assert.Equal("User/Index", Target(home.LogIn(new User { Name = "Bob", Password = "pw" })));
+            Assert.Equal("AdminPanel/Index", Site.Target(home.LogIn(new User { Name = "admin", Password = "admin" })));
+            Assert.Equal("User/Index", Site.Target(home.LogIn(new User { Name = "Bob", Password = "pw" })));
             Assert.NotNull(session["User"]);
-            Assert.Equal("/Admin", Target(home.LogIn(new User { Name = "Bob", Password = "wrong" })));
-            Assert.Equal("/Admin", Target(home.LogIn(new User { Name = "nobody", Password = "pw" })));
+            Assert.Equal("/Admin", Site.Target(home.LogIn(new User { Name = "Bob", Password = "wrong" })));
+            Assert.Equal("/Admin", Site.Target(home.LogIn(new User { Name = "nobody", Password = "pw" })));
         }
 
         [Fact]
         public void CreateAccountStoresACustomerAndRefusesATakenNameOrEmail()
         {
             var user = new User { Name = "Bob", UserName = "bob", Password = "pw", Email = "bob@example.org" };
-            Assert.Equal("User/Index", Target(home.HomePage(user)));
+            Assert.Equal("User/Index", Site.Target(home.HomePage(user)));
             Assert.Equal(0, ((User)session["User"]).status);
 
             foreach (var taken in new[] { new User { UserName = "bob", Email = "new@example.org" }, new User { UserName = "new", Email = "bob@example.org" } })
@@ -84,11 +84,5 @@ namespace Selriren.Tests
 
         private static IEnumerable<string> Names(ActionResult result) =>
             ((List<Item>)((ViewResult)result).Model).Select(i => i.Name).OrderBy(n => n);
-
-        private static string Target(ActionResult result)
-        {
-            var values = ((RedirectToRouteResult)result).RouteValues;
-            return values["controller"] + "/" + values["action"];
-        }
     }
 }

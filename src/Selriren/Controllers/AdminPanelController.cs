@@ -63,6 +63,7 @@ namespace Selriren.Controllers
             }
             Item obj = (Item)(Session["Item"]);
             obj.Picture = (string)Session["Image"];
+            Session["Image"] = null;
             inter.addItem(obj);
             return RedirectToAction("Type");
         }

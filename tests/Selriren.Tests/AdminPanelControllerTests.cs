@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+using Selriren.Controllers;
+using Selriren.Models;
+using Xunit;
+
+namespace Selriren.Tests
+{
+    public class AdminPanelControllerTests
+    {
+        private readonly Site.Session session = new Site.Session();
+        private readonly AdminPanelController admin;
+
+        public AdminPanelControllerTests()
+        {
+            Site.Empty();
+            session["User"] = new User { Name = "admin", Password = "admin" };
+            admin = Site.With(new AdminPanelController(new Admin()), session);
+        }
+
+        [Fact]
+        public void WithoutASessionEveryGuardedActionLeadsToLogInAndSignOutEndsTheSession()
+        {
+            var guest = Site.With(new AdminPanelController(new Admin()));
+            Assert.All(Site.Guarded(guest, "Category", "DressAdmin", "ShoesAdmin", "JewelleryAdmin"), t => Assert.Equal("Home/Admin", t));
+
+            Assert.Equal("Home/Admin", Site.Target(admin.SignOut()));
+            Assert.Null(session["User"]);
+        }
+
+        [Fact]
+        public void AddStoresItemsWithTheirTypeAndPicture()
+        {
+            var upload = new Site.Upload("green.png");
+            admin.dress();
+            admin.Submit(new Item { Name = "Green dress", Price = 70 });
+            Site.With(admin, session, "", upload).saveprofile();
+            Assert.Equal("~/Content/Items/img1.png", upload.SavedAs);
+            Assert.Equal("/Type", Site.Target(admin.AddToDb()));
+            admin.shoes();
+            admin.Submit(new Item { Name = "Sandals", Price = 30 });
+            admin.AddToDb();
+
+            Assert.Equal("img1.png", Items(admin.DressAdmin()).Single(i => i.Name == "Green dress").Picture);
+            Assert.Null(Items(admin.ShoesAdmin()).Single(i => i.Name == "Sandals").Picture);
+            Assert.Empty(Items(admin.JewelleryAdmin()));
+        }
+
+        [Fact]
+        public void UpdateStoresTheNewNameAndPrice()
+        {
+            var item = Site.AddItem("Sandals", 30, 2);
+            Assert.Equal("Sandals", ((Item)((ViewResult)admin.getItem(item.Id)).Model).Name);
+
+            Assert.Equal("/Update", Site.Target(admin.UpdateDb(new Item { Id = item.Id, Name = "Flip flops", Price = 25 })));
+            var stored = Items(admin.Update()).Single();
+            Assert.Equal(("Flip flops", 25, 2), (stored.Name, stored.Price, stored.Type));
+        }
+
+        [Fact]
+        public void DeleteRemovesTheItem()
+        {
+            var item = Site.AddItem("Sandals", 30, 2);
+            Site.AddItem("Boots", 60, 2);
+
+            Assert.Equal("/Delete", Site.Target(admin.deleteForm(item.Id)));
+            Assert.Equal("Boots", Items(admin.Delete()).Single().Name);
+        }
+
+        private static List<Item> Items(ActionResult result) => (List<Item>)((ViewResult)result).Model;
+    }
+}
