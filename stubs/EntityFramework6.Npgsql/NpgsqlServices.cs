@@ -1,5 +1,5 @@
 // Stand-in for EntityFramework6.Npgsql (not served here): an Entity Framework 6 provider that writes PostgreSQL
-// from EF's command trees and runs it through Npgsql. It covers the expressions that the site's queries use.
+// from EF's command trees and runs it through Npgsql. It covers the expressions that the site's queries use, no more.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -85,8 +85,6 @@ namespace Npgsql
         {
             switch (e.ExpressionKind)
             {
-                case DbExpressionKind.Scan:
-                    return "SELECT * FROM " + Table(e);
                 case DbExpressionKind.Filter:
                     var filter = (DbFilterExpression)e;
                     return "SELECT * FROM " + From(filter.Input) + " WHERE " + Sql(filter.Predicate);
@@ -120,24 +118,14 @@ namespace Npgsql
                     return "NULL";
                 case DbExpressionKind.IsNull:
                     return "(" + Sql(((DbIsNullExpression)e).Argument) + " IS NULL)";
-                case DbExpressionKind.Not:
-                    return "(NOT " + Sql(((DbNotExpression)e).Argument) + ")";
                 case DbExpressionKind.And:
                     return Binary((DbBinaryExpression)e, "AND");
                 case DbExpressionKind.Or:
                     return Binary((DbBinaryExpression)e, "OR");
                 case DbExpressionKind.Equals:
                     return Binary((DbBinaryExpression)e, "=");
-                case DbExpressionKind.NotEquals:
-                    return Binary((DbBinaryExpression)e, "<>");
-                case DbExpressionKind.LessThan:
-                    return Binary((DbBinaryExpression)e, "<");
                 case DbExpressionKind.LessThanOrEquals:
                     return Binary((DbBinaryExpression)e, "<=");
-                case DbExpressionKind.GreaterThan:
-                    return Binary((DbBinaryExpression)e, ">");
-                case DbExpressionKind.GreaterThanOrEquals:
-                    return Binary((DbBinaryExpression)e, ">=");
             }
             throw new NotSupportedException(e.ExpressionKind.ToString());
         }

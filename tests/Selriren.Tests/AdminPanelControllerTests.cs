@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using Selriren.Controllers;
@@ -42,9 +41,9 @@ namespace Selriren.Tests
             admin.Submit(new Item { Name = "Sandals", Price = 30 });
             admin.AddToDb();
 
-            Assert.Equal("img1.png", Items(admin.DressAdmin()).Single(i => i.Name == "Green dress").Picture);
-            Assert.Null(Items(admin.ShoesAdmin()).Single(i => i.Name == "Sandals").Picture);
-            Assert.Empty(Items(admin.JewelleryAdmin()));
+            Assert.Equal("img1.png", Site.Items(admin.DressAdmin()).Single(i => i.Name == "Green dress").Picture);
+            Assert.Null(Site.Items(admin.ShoesAdmin()).Single(i => i.Name == "Sandals").Picture);
+            Assert.Empty(Site.Items(admin.JewelleryAdmin()));
         }
 
         [Fact]
@@ -54,7 +53,7 @@ namespace Selriren.Tests
             Assert.Equal("Sandals", ((Item)((ViewResult)admin.getItem(item.Id)).Model).Name);
 
             Assert.Equal("/Update", Site.Target(admin.UpdateDb(new Item { Id = item.Id, Name = "Flip flops", Price = 25 })));
-            var stored = Items(admin.Update()).Single();
+            var stored = Site.Items(admin.Update()).Single();
             Assert.Equal(("Flip flops", 25, 2), (stored.Name, stored.Price, stored.Type));
         }
 
@@ -65,9 +64,7 @@ namespace Selriren.Tests
             Site.AddItem("Boots", 60, 2);
 
             Assert.Equal("/Delete", Site.Target(admin.deleteForm(item.Id)));
-            Assert.Equal("Boots", Items(admin.Delete()).Single().Name);
+            Assert.Equal("Boots", Site.Items(admin.Delete()).Single().Name);
         }
-
-        private static List<Item> Items(ActionResult result) => (List<Item>)((ViewResult)result).Model;
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using Selriren.Controllers;
@@ -25,9 +24,9 @@ namespace Selriren.Tests
             Site.AddItem("Blue dress", 90, 1);
             Site.AddItem("Boots", 60, 2);
 
-            Assert.Equal(new[] { "Blue dress", "Red dress" }, Names(home.Dress()));
-            Assert.Equal(new[] { "Boots" }, Names(home.Shoes()));
-            Assert.Empty(Names(home.Jewellery()));
+            Assert.Equal(new[] { "Blue dress", "Red dress" }, Site.Names(home.Dress()).OrderBy(n => n));
+            Assert.Equal(new[] { "Boots" }, Site.Names(home.Shoes()));
+            Assert.Empty(Site.Names(home.Jewellery()));
         }
 
         [Fact]
@@ -81,8 +80,5 @@ namespace Selriren.Tests
             Assert.Equal(true, Site.With(new HomeController(new Home()), query: "UserName=bob").CheckUserName().Data);
             Assert.Equal(false, Site.With(new HomeController(new Home()), query: "UserName=zed").CheckUserName().Data);
         }
-
-        private static IEnumerable<string> Names(ActionResult result) =>
-            ((List<Item>)((ViewResult)result).Model).Select(i => i.Name).OrderBy(n => n);
     }
 }

@@ -26,6 +26,10 @@ namespace Selriren.Tests
             controller.GetType().GetMethods().Where(m => m.DeclaringType == controller.GetType() && !unguarded.Contains(m.Name))
                 .Select(m => Target((ActionResult)m.Invoke(controller, m.GetParameters().Select(p => p.ParameterType == typeof(int) ? (object)0 : null).ToArray())));
 
+        public static List<Item> Items(ActionResult result) => (List<Item>)((ViewResult)result).Model;
+
+        public static IEnumerable<string> Names(ActionResult result) => Items(result).Select(i => i.Name);
+
         public static string Target(ActionResult result)
         {
             var values = ((RedirectToRouteResult)result).RouteValues;
