@@ -14,10 +14,11 @@ namespace Selriren.Tests
         public UserControllerTests()
         {
             Site.Empty();
-            session["User"] = new User { Name = "Cy", Password = "pw" };
+            var customer = new User { Name = "Cy", Password = "pw" };
+            session["User"] = customer;
             user = Site.With(new UserController(new UserClass()), session);
-            user.SignOut();
-            session["User"] = new User { Name = "Cy", Password = "pw" };
+            user.SignOut(); // the cart is static: only SignOut empties it
+            session["User"] = customer;
         }
 
         [Fact]
