@@ -14,15 +14,15 @@ namespace Selriren.Tests
         public AdminPanelControllerTests()
         {
             Site.Empty();
-            session["User"] = new User { Name = "admin", Password = "admin" };
+            Site.With(new HomeController(new Home()), session).LogIn(new User { Name = "admin", Password = "admin" });
             admin = Site.With(new AdminPanelController(new Admin()), session);
         }
 
         [Fact]
-        public void WithoutASessionEveryGuardedActionLeadsToLogInAndSignOutEndsTheSession()
+        public void WithoutAnAdministratorEveryGuardedActionLeadsToLogInAndSignOutEndsTheSession()
         {
-            var guest = Site.With(new AdminPanelController(new Admin()));
-            Assert.All(Site.Guarded(guest, "Category", "DressAdmin", "ShoesAdmin", "JewelleryAdmin"), t => Assert.Equal("Home/Admin", t));
+            foreach (var other in new[] { new Site.Session(), new Site.Session { ["User"] = new User { status = 0 } } })
+                Assert.All(Site.Guarded(Site.With(new AdminPanelController(new Admin()), other), "Category", "DressAdmin", "ShoesAdmin", "JewelleryAdmin"), t => Assert.Equal("Home/Admin", t));
 
             Assert.Equal("Home/Admin", Site.Target(admin.SignOut()));
             Assert.Null(session["User"]);
@@ -31,8 +31,12 @@ namespace Selriren.Tests
         [Fact]
         public void AddStoresItemsWithTheirTypeAndPicture()
         {
-            var upload = new Site.Upload("green.png");
+            var upload = new Site.Upload("my.green.png");
+            var notes = new Site.Upload("notes.txt");
             admin.dress();
+            Site.With(new AdminPanelController(new Admin()), new Site.Session { ["User"] = session["User"] }).jell();
+            Assert.Equal("Picutre", ((ViewResult)Site.With(admin, session, "", notes).saveprofile()).ViewName);
+            Assert.Null(notes.SavedAs);
             admin.Submit(new Item { Name = "Green dress", Price = 70 });
             Site.With(admin, session, "", upload).saveprofile();
             Assert.Equal("~/Content/Items/img1.png", upload.SavedAs);
@@ -61,10 +65,13 @@ namespace Selriren.Tests
         public void DeleteRemovesTheItem()
         {
             var item = Site.AddItem("Sandals", 30, 2);
-            Site.AddItem("Boots", 60, 2);
+            var boots = Site.AddItem("Boots", 60, 2);
 
             Assert.Equal("/Delete", Site.Target(admin.deleteForm(item.Id)));
             Assert.Equal("Boots", Site.Items(admin.Delete()).Single().Name);
+            var upload = new Site.Upload("new.png");
+            Site.With(admin, session, "", upload).saveprofile();
+            Assert.Equal("~/Content/Items/img" + (boots.Id + 1) + ".png", upload.SavedAs);
         }
     }
 }

@@ -14,11 +14,8 @@ namespace Selriren.Tests
         public UserControllerTests()
         {
             Site.Empty();
-            var customer = new User { Name = "Cy", Password = "pw" };
-            session["User"] = customer;
+            session["User"] = new User { Name = "Cy", Password = "pw" };
             user = Site.With(new UserController(new UserClass()), session);
-            user.SignOut(); // the cart is static: only SignOut empties it
-            session["User"] = customer;
         }
 
         [Fact]
@@ -52,6 +49,7 @@ namespace Selriren.Tests
             Assert.Equal("User/JewelleryUser", Site.Target(user.shop(boots.Id)));
 
             Assert.Equal(new[] { "Red dress", "Boots", "Boots" }, Site.Names(user.Order()));
+            Assert.Empty(Site.Names(Site.With(new UserController(new UserClass()), new Site.Session { ["User"] = new User() }).Order()));
         }
 
         [Fact]

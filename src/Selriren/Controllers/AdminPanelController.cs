@@ -10,7 +10,7 @@ namespace Selriren.Controllers
     public class AdminPanelController : Controller
     {
         private IAdmin inter;
-        private static int type;
+        private int type { get { return (int)(Session["ItemType"] ?? 0); } set { Session["ItemType"] = value; } }
         public AdminPanelController(IAdmin tem)
         {
             inter = tem;
@@ -18,7 +18,7 @@ namespace Selriren.Controllers
         public ActionResult Index()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -27,7 +27,7 @@ namespace Selriren.Controllers
         public ActionResult dress()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -37,7 +37,7 @@ namespace Selriren.Controllers
         public ActionResult shoes()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -47,7 +47,7 @@ namespace Selriren.Controllers
         public ActionResult jell()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -57,7 +57,7 @@ namespace Selriren.Controllers
         public ActionResult AddToDb()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -70,7 +70,7 @@ namespace Selriren.Controllers
         public ActionResult Submit(Item d)
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -83,7 +83,7 @@ namespace Selriren.Controllers
         public ActionResult Type()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -92,7 +92,7 @@ namespace Selriren.Controllers
         public ActionResult saveprofile()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -108,7 +108,12 @@ namespace Selriren.Controllers
                     var fileName = Path.GetFileName(file.FileName);
                     string line = fileName.ToString();
                     string[] ab = line.Split('.');                    
-                    image1 = image1 + ab[1];
+                    if (!new List<string> { "png", "jpg", "jpeg", "gif" }.Contains(ab[ab.Length - 1].ToLower()))
+                    {
+                        ViewBag.print = "Only png, jpg or gif pictures";
+                        return View("Picutre");
+                    }
+                    image1 = image1 + ab[ab.Length - 1];
                     var path1 = Path.Combine(Server.MapPath(path), image1);
                     file.SaveAs(path1);
                     Session["Image"] = image1;
@@ -119,7 +124,7 @@ namespace Selriren.Controllers
         public ActionResult Add()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -128,7 +133,7 @@ namespace Selriren.Controllers
         public ActionResult Picutre()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -137,7 +142,7 @@ namespace Selriren.Controllers
         public ActionResult form()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -146,7 +151,7 @@ namespace Selriren.Controllers
         public ActionResult Update()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -156,7 +161,7 @@ namespace Selriren.Controllers
         public ActionResult getItem(int id)
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -166,7 +171,7 @@ namespace Selriren.Controllers
         public ActionResult UpdateDb(Item obj)
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -176,7 +181,7 @@ namespace Selriren.Controllers
         public ActionResult Delete()
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }
@@ -186,7 +191,7 @@ namespace Selriren.Controllers
         public ActionResult deleteForm(int id)
         {
             User s = (User)Session["User"];
-            if (s == null)
+            if (s?.status != 1)
             {
                 return RedirectToAction("Admin", "Home");
             }

@@ -50,12 +50,12 @@ namespace Selriren.Controllers
             User m = obj.userExist(u);
             if (m?.status == 1)
             {
-                Session["User"] = u;
+                Session["User"] = m;
                 return RedirectToAction("Index", "AdminPanel");
             }
             if (m?.status == 0)
             {
-                Session["User"] = u;
+                Session["User"] = m;
                 return RedirectToAction("Index", "User");
             }
             return RedirectToAction("Admin");

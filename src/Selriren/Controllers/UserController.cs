@@ -8,7 +8,7 @@ namespace Selriren.Controllers
 {
     public class UserController : Controller
     {
-        private static List<Item> ls = new List<Item>();
+        private List<Item> ls { get { return (List<Item>)(Session["Cart"] ?? (Session["Cart"] = new List<Item>())); } set { Session["Cart"] = value; } }
         private static int type = 0;
         private IUser obj;
         public UserController(IUser tem)

@@ -43,7 +43,7 @@ namespace Selriren.Models
         }
         public int totalPictures()
         {
-            return db.Items.Count();
+            return db.Items.Select(x => x.Id).ToList().DefaultIfEmpty().Max();
         }
         public List<Item> getAllItems()
         {
