@@ -205,19 +205,19 @@ namespace Selriren.Controllers
         public ActionResult DressAdmin()
         {
             Session["Type"] = 1;
-            List<Item> p = inter.getItem1(1);
+            List<Item> p = inter.getItems(1);
             return View(p);
         }
         public ActionResult JewelleryAdmin()
         {
             Session["Type"] = 3;
-            List<Item> p = inter.getItem1(3);
+            List<Item> p = inter.getItems(3);
             return View(p);
         }
         public ActionResult ShoesAdmin()
         {
             Session["Type"] = 2;
-            List<Item> p = inter.getItem1(2);
+            List<Item> p = inter.getItems(2);
             return View(p);
         }
         public ActionResult SignOut()

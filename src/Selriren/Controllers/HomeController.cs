@@ -78,19 +78,19 @@ namespace Selriren.Controllers
         public ActionResult Dress()
         {
             Session["Type"] = 1;
-            List<Item> p = obj.getItem(1);
+            List<Item> p = obj.getItems(1);
             return View(p);
         }
         public ActionResult Jewellery()
         {
             Session["Type"] = 3;
-            List<Item> p = obj.getItem(3);
+            List<Item> p = obj.getItems(3);
             return View(p);
         }
         public ActionResult Shoes()
         {
             Session["Type"] = 2;
-            List<Item> p = obj.getItem(2);
+            List<Item> p = obj.getItems(2);
             return View(p);
         }
         public ActionResult CreateAccount()

@@ -80,7 +80,7 @@ namespace Selriren.Controllers
                 return RedirectToAction("Admin", "Home");
             }
             Session["Type"] = 1;
-            List<Item> p = obj.getItem2(1);
+            List<Item> p = obj.getItems(1);
             return View(p);
         }
         public ActionResult shop(int id)
@@ -116,7 +116,7 @@ namespace Selriren.Controllers
                 return RedirectToAction("Admin", "Home");
             }
             Session["Type"] = 3;
-            List<Item> p = obj.getItem2(3);
+            List<Item> p = obj.getItems(3);
             return View(p);
         }
         public ActionResult ShoesUser()
@@ -127,7 +127,7 @@ namespace Selriren.Controllers
                 return RedirectToAction("Admin", "Home");
             }
             Session["Type"] = 2;
-            List<Item> p = obj.getItem2(2);
+            List<Item> p = obj.getItems(2);
             return View(p);
         }
 

@@ -18,13 +18,13 @@ namespace Selriren.Models
             db.Items.Add(obj);
             db.SaveChanges();
         }
-        public List<Item> getItem1(int id)
+        public List<Item> getItems(int type)
         {
             List<Item> a1;
             try
             {
                 var aq = from x in db.Items
-                         where x.Type == id
+                         where x.Type == type
                          select x;
                 a1 = aq.ToList();
              }catch

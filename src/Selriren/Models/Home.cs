@@ -14,10 +14,10 @@ namespace Selriren.Models
             db.SaveChanges();
 
         }
-        public List<Item> getItem(int id) {
+        public List<Item> getItems(int type) {
             try
             {
-                return db.Items.Where(x => x.Type == id).Select(x => x).ToList();
+                return db.Items.Where(x => x.Type == type).Select(x => x).ToList();
             }
             catch {
                 return null;

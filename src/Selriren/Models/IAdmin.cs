@@ -8,7 +8,7 @@ namespace Selriren.Models
         void addItem(Item obj);
         int totalPictures();
         Item getItem(int id);
-        List<Item> getItem1(int id);
+        List<Item> getItems(int type);
         void update(Item obj);
         void delete(int id);
         List<Item> getAllItems();

@@ -7,7 +7,7 @@ namespace Selriren.Models
         void addComment(FeedBack obj);
        User userExist(User u);
         
-        List<Item> getItem(int id);
+        List<Item> getItems(int type);
 
         User AddUser(User obj);
         User checkAlreadyExist(User u);

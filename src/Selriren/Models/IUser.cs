@@ -5,7 +5,7 @@ namespace Selriren.Models
     public interface IUser
     {
          void addComment(FeedBack obj);
-         List<Item> getItem2(int id);
+         List<Item> getItems(int type);
         Item getItem(int id);
         List<Item> getPrice(int price);
       

@@ -19,10 +19,10 @@ namespace Selriren.Models
             return db.Items.First(x => x.Id == id);
         
         }
-         public List<Item> getItem2(int id) {
+         public List<Item> getItems(int type) {
             try
             {
-                return db.Items.Where(x => x.Type == id).Select(x => x).ToList();
+                return db.Items.Where(x => x.Type == type).Select(x => x).ToList();
             }
             catch
             {
