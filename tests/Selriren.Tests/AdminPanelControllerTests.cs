@@ -34,11 +34,11 @@ namespace Selriren.Tests
             var upload = new Site.Upload("my.green.png");
             var notes = new Site.Upload("notes.txt");
             admin.dress();
-            Site.With(new AdminPanelController(new Admin()), new Site.Session { ["User"] = session["User"] }).jell();
-            Assert.Equal("Picutre", ((ViewResult)Site.With(admin, session, "", notes).saveprofile()).ViewName);
+            Site.With(new AdminPanelController(new Admin()), new Site.Session { ["User"] = session["User"] }).jewellery();
+            Assert.Equal("Picture", ((ViewResult)Site.With(admin, session, "", notes).savePicture()).ViewName);
             Assert.Null(notes.SavedAs);
             admin.Submit(new Item { Name = "Green dress", Price = 70 });
-            Site.With(admin, session, "", upload).saveprofile();
+            Site.With(admin, session, "", upload).savePicture();
             Assert.Equal("~/Content/Items/img1.png", upload.SavedAs);
             Assert.Equal("/Type", Site.Target(admin.AddToDb()));
             admin.shoes();
@@ -70,7 +70,7 @@ namespace Selriren.Tests
             Assert.Equal("/Delete", Site.Target(admin.deleteForm(item.Id)));
             Assert.Equal("Boots", Site.Items(admin.Delete()).Single().Name);
             var upload = new Site.Upload("new.png");
-            Site.With(admin, session, "", upload).saveprofile();
+            Site.With(admin, session, "", upload).savePicture();
             Assert.Equal("~/Content/Items/img" + (boots.Id + 1) + ".png", upload.SavedAs);
         }
     }

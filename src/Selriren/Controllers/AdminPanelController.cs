@@ -44,7 +44,7 @@ namespace Selriren.Controllers
             type = 2;
             return RedirectToAction("Add");
         }
-        public ActionResult jell()
+        public ActionResult jewellery()
         {
             User s = (User)Session["User"];
             if (s?.status != 1)
@@ -89,7 +89,7 @@ namespace Selriren.Controllers
             }
             return View();
         }
-        public ActionResult saveprofile()
+        public ActionResult savePicture()
         {
             User s = (User)Session["User"];
             if (s?.status != 1)
@@ -111,7 +111,7 @@ namespace Selriren.Controllers
                     if (!new List<string> { "png", "jpg", "jpeg", "gif" }.Contains(ab[ab.Length - 1].ToLower()))
                     {
                         ViewBag.print = "Only png, jpg or gif pictures";
-                        return View("Picutre");
+                        return View("Picture");
                     }
                     image1 = image1 + ab[ab.Length - 1];
                     var path1 = Path.Combine(Server.MapPath(path), image1);
@@ -130,7 +130,7 @@ namespace Selriren.Controllers
             }
             return View();
         }
-        public ActionResult Picutre()
+        public ActionResult Picture()
         {
             User s = (User)Session["User"];
             if (s?.status != 1)
