@@ -61,7 +61,7 @@ namespace Selriren.Controllers
             {
                 return RedirectToAction("Admin", "Home");
             }
-            Item obj = (Item)(Session["Item"]);
+            Item obj = (Item)Session["Item"];
             obj.Picture = (string)Session["Image"];
             Session["Image"] = null;
             inter.addItem(obj);
@@ -100,14 +100,12 @@ namespace Selriren.Controllers
             {
                 string path = "~/Content/Items/";
                 var file = Request.Files[0];
-                string filename = file.FileName;
                 int x = inter.totalPictures() + 1;
                 string image1 = "img" + x + ".";
                 if (file != null && file.ContentLength > 0)
                 {
                     var fileName = Path.GetFileName(file.FileName);
-                    string line = fileName.ToString();
-                    string[] ab = line.Split('.');                    
+                    string[] ab = fileName.Split('.');                    
                     if (!new List<string> { "png", "jpg", "jpeg", "gif" }.Contains(ab[ab.Length - 1].ToLower()))
                     {
                         ViewBag.print = "Only png, jpg or gif pictures";

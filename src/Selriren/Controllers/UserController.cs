@@ -90,8 +90,7 @@ namespace Selriren.Controllers
             {
                 return RedirectToAction("Admin", "Home");
             }
-            Item item = new Item();
-            item = obj.getItem(id);
+            Item item = obj.getItem(id);
             ls.Add(item);
             int  m = (int)Session["Type"];
             if (m == 1)
