@@ -2,7 +2,7 @@ namespace Selriren.Models
 {
     using System.ComponentModel.DataAnnotations;
 
-    public class User1
+    public class UserMetadata
     {
         public int Id { get; set; }
         public string Name { get; set; }
