@@ -93,6 +93,9 @@ namespace Npgsql
                     var row = (RowType)project.Projection.ResultType.EdmType;
                     var columns = ((DbNewInstanceExpression)project.Projection).Arguments.Select((a, i) => Sql(a) + " AS " + Quote(row.Properties[i].Name));
                     return "SELECT " + string.Join(", ", columns) + " FROM " + From(project.Input);
+                case DbExpressionKind.Sort:
+                    var sort = (DbSortExpression)e;
+                    return "SELECT * FROM " + From(sort.Input) + " ORDER BY " + string.Join(", ", sort.SortOrder.Select(k => Sql(k.Expression) + (k.Ascending ? "" : " DESC")));
                 case DbExpressionKind.Limit:
                     var limit = (DbLimitExpression)e;
                     return Sql(limit.Argument) + " LIMIT " + Sql(limit.Limit);

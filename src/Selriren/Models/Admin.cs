@@ -43,7 +43,7 @@ namespace Selriren.Models
         }
         public int totalPictures()
         {
-            return db.Items.Select(x => x.Id).ToList().DefaultIfEmpty().Max();
+            return db.Items.OrderByDescending(x => x.Id).Select(x => x.Id).FirstOrDefault();
         }
         public List<Item> getAllItems()
         {
